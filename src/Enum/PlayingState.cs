@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum PlayingState{
+	none = 0,
+	choosed,
+	AIThinking,
+	askForDraw,
+}

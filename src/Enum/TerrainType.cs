@@ -1,0 +1,7 @@
+using UnityEngine;
+
+
+public enum TerrainType{
+	normal = 0,
+	blank = 1,
+}

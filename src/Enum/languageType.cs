@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum languageType{
+	chinese = 0,
+	english,	
+}
