@@ -145,14 +145,14 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		// 播放过的声音（对象名与音量），供宿主读取
-		public static readonly List<(string name, float volume)> played = new List<(string name, float volume)>();
+		// 播放过的声音，供宿主读取
+		public static readonly List<AudioSource> played = new List<AudioSource>();
 
 		public float volume { get; set; } = 1f;
 
 		public void Play()
 		{
-			played.Add((gameObject.name, volume));
+			played.Add(this);
 		}
 
 		//声音只被记录，不会真的播放，所以没有需要停下的
