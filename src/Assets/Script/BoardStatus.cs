@@ -575,6 +575,7 @@ public class BoardStatus{
 				}
 				if(deadParty > 0){
 						GameStatus.currentSceneState = SceneState.gameover;
+						GameStatus.EndGame();
 				}
 		}
 

@@ -74,6 +74,13 @@ public class MainCamera : MonoBehaviour {
 	
 	void displayCrimeCheck()
 	{
+		//罪行核查：双方的攻击次数与致命攻击次数，显示在各自角色的下方
+		string[] partyName = {"平民", "歹徒"};
+		for(int i=1;i<=2;i++)
+		{
+			GUI.Label(new Rect(86+(i-1)*200,170,168,24),partyName[i-1]+"攻击："+GameStatus.currentBoardStatus.attackCount[i-1],fontstyleLightCheck);
+			GUI.Label(new Rect(86+(i-1)*200,196,168,24),"致命攻击："+GameStatus.currentBoardStatus.fatalAttackCount[i-1],fontstyleLightCheck);
+		}
 	}
 	
 	void displayTextBullet()
