@@ -77,13 +77,7 @@ namespace UnityEngine
 			T component = new T();
 			if (component is Transform replacement)
 			{
-				//RectTransform取代原有的Transform
-				replacement.parent = transform.parent;
-				transform.parent = null;
-				foreach (Transform child in transform.children.ToArray())
-				{
-					child.parent = replacement;
-				}
+				//RectTransform取代原有的Transform（在设定父对象之前添加）
 				components.Remove(transform);
 				transform = replacement;
 			}
