@@ -148,15 +148,21 @@ public class JobTests
 		Assert.Contains("red_case_2", screen);
 		Assert.DoesNotContain("red_case_1", screen);
 		Assert.DoesNotContain("black_case", screen);
+		scene.Move(3, 2, 4, 4);
+		scene.Move(3, 6, 4, 4);
+		screen = scene.Show();
+		Assert.Contains("black_case_1 at (240, -333)", screen);
+		Assert.DoesNotContain("black_case_2", screen);
 		Board.attackCount[0] = 2;
 		Board.fatalAttackCount[0] = 2;
-		Board.fatalAttackCount[1] = 1;
 		scene.Do("button GiveUpOneHand");
 		screen = scene.Show();
 		Assert.Contains("red_case_1 at (-32, -333)", screen);
 		Assert.DoesNotContain("red_case_2", screen);
-		Assert.Contains("black_case_1 at (240, -333)", screen);
-		Assert.Contains("black_case_2 at (240, -372)", screen);
+		Assert.DoesNotContain("black_case_2", screen);
+		Board.fatalAttackCount[1] = 1;
+		scene.Move(2, 6, 3, 4);
+		Assert.Contains("black_case_2 at (240, -372)", scene.Show());
 	}
 
 	[Fact]

@@ -81,7 +81,7 @@ public class COPvP : MonoBehaviour {
 				RT_red_case_2.localPosition = new Vector3(3200,-372,0);
 			}
 
-			if (GameStatus.currentBoardStatus.fatalAttackCount[1]>0)
+			if (GameStatus.currentBoardStatus.attackCount[1]>0)
 			{
 				RT_black_case_1.localPosition = new Vector3(240,-333,0);
 			}
@@ -90,7 +90,7 @@ public class COPvP : MonoBehaviour {
 				RT_black_case_1.localPosition = new Vector3(3200,-333,0);
 			}
 
-			if (GameStatus.currentBoardStatus.fatalAttackCount[0]>0)
+			if (GameStatus.currentBoardStatus.fatalAttackCount[1]>0)
 			{
 				RT_black_case_2.localPosition = new Vector3(240,-372,0);
 			}
