@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class SoundManager : MonoBehaviour {
 
-	public GameObject[] soundList = new GameObject[8];
+	public GameObject[] soundList = new GameObject[GameSound.soundCount];
 	
 	// Use this for initialization
 	void Start () {
-		for(int i = 1; i <= 8; i++){
+		for(int i = 1; i <= GameSound.soundCount; i++){
 			soundList[i-1].GetComponent<AudioSource>().Stop();
 			soundList[i-1].GetComponent<AudioSource>().volume= GameSound.volume * 0.01f;
 		}
@@ -15,7 +15,7 @@ public class SoundManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		int i = 0;
-		for(i = 1; i <= 8; i++){
+		for(i = 1; i <= GameSound.soundCount; i++){
 			if(GameSound.isSoundStart[i-1]){
 				soundList[i-1].GetComponent<AudioSource>().Play();
 				GameSound.isSoundStart[i-1] = false;
@@ -24,7 +24,7 @@ public class SoundManager : MonoBehaviour {
 		
 		if(GameSound.soundChanged){
 			GameSound.soundChanged = false;
-			for(i = 1; i <= 8; i++){
+			for(i = 1; i <= GameSound.soundCount; i++){
 				soundList[i-1].GetComponent<AudioSource>().volume= GameSound.volume * 0.01f;
 			}
 		}

@@ -62,7 +62,7 @@ public class UnitDisplayManager : MonoBehaviour {
 			//检查游戏是否结束
 			if(GameStatus.currentBoardStatus.currentPlayingState == PlayingState.AIThinking){
 				AICD += Time.deltaTime;
-				if(AICD > 2 ){
+				if(AICD > GameStatus.AIThinkTime){
 					AICD = 0;
 					GameStatus.currentBoardStatus.AIThinking();
 					GameStatus.currentBoardStatus.CheckHPCritical();

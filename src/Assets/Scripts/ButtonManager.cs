@@ -95,9 +95,9 @@ public class ButtonManager : MonoBehaviour {
 		GameStatus.pageOfHelp += i;
 		if (GameStatus.pageOfHelp<1)
 		{
-			GameStatus.pageOfHelp = 2;
+			GameStatus.pageOfHelp = GameStatus.helpPageCount;
 		}
-		if (GameStatus.pageOfHelp>2)
+		if (GameStatus.pageOfHelp>GameStatus.helpPageCount)
 		{
 			GameStatus.pageOfHelp = 1;
 		}

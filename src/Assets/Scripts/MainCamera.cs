@@ -18,7 +18,7 @@ public class MainCamera : MonoBehaviour {
 		
 		fontBullet.normal.background = null;
         fontBullet.normal.textColor = new Color(0.25f, 0.25f, 0.25f);
-        fontBullet.fontSize = 24;
+        fontBullet.fontSize = GameStatus.textBulletSize;
 		
 		fontstyleExp.normal.background = null;
         fontstyleExp.normal.textColor = new Color(0.25f, 0.25f, 0.25f);
@@ -93,7 +93,7 @@ public class MainCamera : MonoBehaviour {
 			{
 				GUI.Label(GameStatus.textBulletList[i-1].position,GameStatus.textBulletList[i-1].text,fontBullet);
 				GameStatus.textBulletList[i-1].position.x -= GameStatus.textBulletList[i-1].speed*Time.deltaTime;
-				if( GameStatus.textBulletList[i-1].position.x + GameStatus.textBulletList[i-1].text.Length*24 <= 0)
+				if( GameStatus.textBulletList[i-1].position.x + GameStatus.textBulletList[i-1].text.Length*GameStatus.textBulletSize <= 0)
 				{
 					GameStatus.textBulletList.RemoveAt(i-1);
 				}
