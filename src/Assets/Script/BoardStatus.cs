@@ -378,7 +378,6 @@ public class BoardStatus{
 			ClearCanMoveMatrix();
 			int chessId = idMatrix[choosedX-1, choosedY-1];
 			int deadId = idMatrix[targetX-1, targetY-1];
-			int tempExp = expMatrix[targetX-1, targetY-1];
 			int tempLv = lvMatrix[targetX-1, targetY-1];
 			roundStepCount ++;
 			idMatrix[targetX-1, targetY-1] = idMatrix[choosedX-1, choosedY-1];

@@ -57,11 +57,11 @@ public class GameStatus
         if (textBulletList.Count == 0)
         {
             currentTextBulletUid = 1;
-            return new Rect(Screen.width + 40 * textBulletList.Count + Mathf.FloorToInt((float)(textBulletList.Count / 20)) * 800, 0, strlength * textBulletSize, textBulletSize);
+            return new Rect(Screen.width + 40 * textBulletList.Count + Mathf.FloorToInt(textBulletList.Count / 20) * 800, 0, strlength * textBulletSize, textBulletSize);
         }
         else 
         {
-            return new Rect(Screen.width + 40 * textBulletList.Count + Mathf.FloorToInt((float)(textBulletList.Count / 20)) * 800, 36 * (textBulletList[textBulletList.Count - 1].uid % 20), strlength * textBulletSize, textBulletSize);
+            return new Rect(Screen.width + 40 * textBulletList.Count + Mathf.FloorToInt(textBulletList.Count / 20) * 800, 36 * (textBulletList[textBulletList.Count - 1].uid % 20), strlength * textBulletSize, textBulletSize);
         }
     }
 

@@ -22,11 +22,7 @@ public class MoveSolution
 	{
 		get
 		{
-			
-			string outStr = "";
-			outStr = "(" + choosedX+","+choosedY + ");(" + targetX +","+targetY+");"+prob;
-			
-			return outStr;
+			return "(" + choosedX+","+choosedY + ");(" + targetX +","+targetY+");"+prob;
 		}
 	}
 }
