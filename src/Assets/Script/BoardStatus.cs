@@ -578,10 +578,10 @@ public class BoardStatus{
 				}
 		}
 
-		public int GetHP(int party1){
+		public int GetHP(int party){
 				int hp = 0;
 				for(int i=1; i<=12; i++){
-						if(posXList[party1-1, i-1] > 0 && posYList[party1-1, i-1] > 0){
+						if(posXList[party-1, i-1] > 0 && posYList[party-1, i-1] > 0){
 								hp ++;
 						}
 				}
