@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 //每项功能一个短测试：像玩家那样驱动示例搭出的场景，检查画面与保存下来的东西
-public class JobTests
+public class FeatureTests
 {
 	static BoardStatus Board => GameStatus.currentBoardStatus;
 
